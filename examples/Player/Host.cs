@@ -83,7 +83,7 @@ public class Host
 				default: Console.WriteLine("unknown command " + a[0]); break;
 			}
 		}
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException || e is NullReferenceException)
+		catch (Exception e)
 		{
 			Console.WriteLine("cannot do '" + line + "': " + e.Message);
 		}

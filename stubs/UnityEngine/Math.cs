@@ -99,7 +99,7 @@ namespace UnityEngine
 			}
 		}
 
-		static float Repeat360(float angle) => angle < 0 ? angle + 360 : angle;
+		static float Repeat360(float angle) => angle < 0 ? angle + 360 : Math.Abs(angle);
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
@@ -182,6 +182,8 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 		public Vector3 min => center - size / 2;
 		public Vector3 max => center + size / 2;
+
+		public override string ToString() => "center " + center + " size " + size;
 
 		public bool Contains(Vector3 point) =>
 			point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;

@@ -50,7 +50,7 @@ namespace UnityEngine
 				if (clone is Transform t)
 				{
 					copy.transform = t;
-					t.children.Clear();
+					t.children = new List<Transform>();
 					t.parentTransform = null;
 				}
 				if (clone is MonoBehaviour b)
@@ -144,7 +144,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentTransform;
-		internal readonly List<Transform> children = new List<Transform>();
+		internal List<Transform> children = new List<Transform>();
 
 		public Vector3 position { get; set; }
 		public Quaternion rotation { get; set; } = Quaternion.identity;
