@@ -119,11 +119,11 @@ namespace UnityEngine
 
 		public override string name
 		{
-			get => gameObject != null ? gameObject.name : base.name;
-			set { if (gameObject != null) gameObject.name = value; else base.name = value; }
+			get => (object)gameObject != null ? gameObject.name : base.name;
+			set { if ((object)gameObject != null) gameObject.name = value; else base.name = value; }
 		}
 
-		internal override bool Alive => !destroyed && (gameObject == null || gameObject.Alive);
+		internal override bool Alive => !destroyed && ((object)gameObject == null || gameObject.Alive);
 
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
