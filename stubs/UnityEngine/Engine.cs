@@ -61,7 +61,6 @@ namespace UnityEngine
 			{
 				Building = false;
 			}
-			Application.loadedLevelName = name;
 			foreach (GameObject o in Objects.ToArray())
 				Awaken(o);
 			SceneLoaded?.Invoke(name);
@@ -79,6 +78,7 @@ namespace UnityEngine
 					b.started = true;
 					Send(b, "Start");
 				}
+			// As in the engine, fixed steps stop while time is stopped.
 			if (Time.timeScale > 0)
 				foreach (MonoBehaviour b in Scripts())
 					Send(b, "FixedUpdate");
@@ -231,12 +231,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-		public static string loadedLevelName { get; internal set; }
 		public static bool isLoadingLevel => Engine.PendingLevel != null;
 		public static void LoadLevel(string name) => Engine.PendingLevel = name;
 		public static void OpenURL(string url) => Console.WriteLine("open " + url);
@@ -285,7 +284,6 @@ namespace UnityEngine
 	{
 		public static readonly SortedDictionary<string, object> All = new SortedDictionary<string, object>(StringComparer.Ordinal);
 		public static int GetInt(string key, int defaultValue = 0) => All.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => All.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => All.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => All[key] = value;
 		public static void SetFloat(string key, float value) => All[key] = value;

@@ -113,7 +113,6 @@ namespace UnityEngine
 
 	public class GUIText : Behaviour
 	{
-		public string text;
 	}
 
 	/// <summary>A texture placed in viewport fractions plus a pixel inset; y grows upward as touches do.</summary>

@@ -43,7 +43,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -61,7 +60,7 @@ namespace UnityEngine
 				if (enter >= 0 && enter <= distance && (!hit || enter < hitInfo.distance))
 				{
 					hit = true;
-					hitInfo = new RaycastHit { collider = c, distance = enter, point = origin + unit * enter };
+					hitInfo = new RaycastHit { collider = c, distance = enter };
 				}
 			}
 			return hit;
