@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -38,8 +39,9 @@ public sealed class Game
 	/// <summary>Clicks the nth button of the last GUI pass drawn with the named style.</summary>
 	public string Click(string style, int nth = 0)
 	{
-		for (int i = 0; i < Host.Buttons.Count; i++)
-			if (Host.Buttons[i].Name == style && nth-- == 0)
+		List<GuiItem> buttons = Host.Buttons;
+		for (int i = 0; i < buttons.Count; i++)
+			if (buttons[i].Name == style && nth-- == 0)
 				return Run("click " + i);
 		throw new ArgumentException("no button " + style);
 	}

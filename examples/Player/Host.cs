@@ -35,8 +35,9 @@ public class Host
 						Engine.Frame();
 					break;
 				case "buttons":
-					for (int i = 0; i < Buttons.Count; i++)
-						Console.WriteLine(i + " " + Buttons[i].Name + " " + Buttons[i].Rect);
+					List<GuiItem> buttons = Buttons;
+					for (int i = 0; i < buttons.Count; i++)
+						Console.WriteLine(i + " " + buttons[i].Name + " " + buttons[i].Rect);
 					break;
 				case "click":
 					Rect r = Buttons[int.Parse(a[1])].Rect;
