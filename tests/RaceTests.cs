@@ -110,7 +110,7 @@ public class RaceTests
 	public void CameraFollowsBehindAndAboveTheTruckLookingAtIt()
 	{
 		new Game("load 0", "set Truck Transform eulerAngles 0,90,0", "frames 200");
-		Transform camera = GameObject.Find("Main Camera").transform, truck = GameObject.Find("Truck").transform;
+		Transform camera = GameObject.Find("Camera").transform, truck = GameObject.Find("Truck").transform;
 		Near(truck.position - truck.forward * 6 + new Vector3(0, 3, 0), camera.position);
 		Near((truck.position + new Vector3(0, 1, 0) - camera.position).normalized, camera.forward);
 	}

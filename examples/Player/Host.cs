@@ -114,6 +114,8 @@ public class Host
 		null => "null",
 		string s => s,
 		float f => f.ToString("0.###", CultureInfo.InvariantCulture),
+		UnityEngine.Object o => o.name,
+		GUIStyle style => style.name + (style.normal.background != null ? " " + style.normal.background.name : ""),
 		IEnumerable list => "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]",
 		_ => value.ToString(),
 	};

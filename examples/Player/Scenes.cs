@@ -90,7 +90,7 @@ public static class Scenes
 		}
 		GameObject.Find("ButtonGas").transform.position = new Vector3(0.85f, 0.01f, 0);
 
-		GameObject camera = new GameObject("Main Camera");
+		GameObject camera = new GameObject("Camera");
 		camera.transform.position = new Vector3(0, 1, -10);
 		Add<CameraScript>(camera).target = truck.transform;
 
