@@ -239,7 +239,7 @@ public class CarAIScript : UnityEngine.MonoBehaviour
                     this.Left = false;
                     this.Right = false;
                 }
-                dot = UnityEngine.Vector3.Dot(this.TargetDir, this.transform.forward);
+                dot = UnityEngine.Mathf.Clamp(UnityEngine.Vector3.Dot(this.TargetDir, this.transform.forward), -1, 1);
                 angle = UnityEngine.Mathf.Acos(dot) * 57.29578f;
                 steer = UnityEngine.Mathf.Min(angle, this.TurningAmount);
                 if (this.Left)

@@ -433,7 +433,7 @@ public class TouchInputScript : UnityEngine.MonoBehaviour
                         PreviousRotationAngleInDegrees = RotationAngleInDegrees;
                         TextureWheelRotAngle = RotationAngleInDegrees;
                     }
-                    else if (SteeringWheelType == ClassSteeringWheelTypes.Half)
+                    else if (SteeringWheelType == ClassSteeringWheelTypes.Half && UnityEngine.Input.touchCount != 0)
                     {
                         TurningRatio = UnityEngine.Mathf.Lerp(TurningRatio, 0, RevertSpeed * UnityEngine.Time.deltaTime);
                         TextureWheelRotAngle = TurningRatio * MaximumAngle;

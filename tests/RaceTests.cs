@@ -123,6 +123,12 @@ public class RaceTests
 		Assert.Equal((50f, 25f), (front.motorTorque, front.steerAngle));
 		game.Run("set NavMeshAgent Transform position -4,0.5,15", "frames 2");
 		Assert.Equal(-25, front.steerAngle, 3);
+		// Heading straight at the agent on a 12 degree yaw rounds the dot product just above one.
+		Transform car = GameObject.Find("CarAI").transform;
+		game.Run("set CarAI Transform eulerAngles 0,12,0");
+		GameObject.Find("NavMeshAgent").transform.position = car.position + car.forward * 10;
+		game.Run("frames 2");
+		Assert.Equal(0, front.steerAngle, 3);
 
 		CarAIScript ai = Game.Get<CarAIScript>("CarAI");
 		NavMeshAgentForCarAIScript agent = Game.Get<NavMeshAgentForCarAIScript>("NavMeshAgent");
