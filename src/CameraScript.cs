@@ -141,7 +141,7 @@ public class CarAIScript : UnityEngine.MonoBehaviour
         this.DistanceToTheNextWaypoint = (this.TransformOfTheNextWaypoint.position - this.transform.position).magnitude;
         if (this.CarAIIsInTrouble)
         {
-            this.transform.position = this.TransformOfTheNextWaypoint.position + UnityEngine.Vector3.forward * (float)this.NavMeshAgentScript.DefaultPoikkeamaHorizontal + -UnityEngine.Vector3.right * (float)this.NavMeshAgentScript.DefaultPoikkeamaVertical * 2;
+            this.transform.position = this.TransformOfTheNextWaypoint.position + UnityEngine.Vector3.forward * this.NavMeshAgentScript.DefaultPoikkeamaHorizontal + -UnityEngine.Vector3.right * this.NavMeshAgentScript.DefaultPoikkeamaVertical * 2;
             this.transform.rotation = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.right, -this.TransformOfTheNextWaypoint.transform.forward);
             this.transform.rigidbody.velocity = UnityEngine.Vector3.zero;
             this.transform.rigidbody.angularVelocity = UnityEngine.Vector3.zero;

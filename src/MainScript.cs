@@ -76,7 +76,7 @@ public class MainScript : MonoBehaviour
 		
 		float width = 0.15f;
 		float height = 0.13f;
-		float x = (float)0.575f;
+		float x = 0.575f;
 		
 		if(GUI.Button(new Rect(sw * x, sh * 0.25f, sw * width, sh * height), string.Empty, StyleButtonPlay))
 		{
@@ -175,7 +175,7 @@ if(CookieDetailsButtonIsPressed)
 	
 		if(ShowMyAd)
 		{
-			x = (float)(sw * 0.75f);
+			x = sw * 0.75f;
 			float y = sh * 0.25f;
 			float width2 = sw * 0.12f;
 			float height2 = sh * 0.21f;

@@ -103,7 +103,7 @@ public class OptionsScript : MonoBehaviour
 			{
 				StyleButtonTilt.normal.background = TextureTiltOn as Texture2D;
 				StyleButtonWheel.normal.background = TextureWheelOff as Texture2D;
-				PlayerPrefs.SetInt("Steering", (int) SteeringModeType.Tilt);
+				PlayerPrefs.SetInt("Steering", SteeringModeType.Tilt);
 				
 			}
 			
@@ -118,7 +118,7 @@ public class OptionsScript : MonoBehaviour
 			{
 				StyleButtonWheel.normal.background = TextureWheelOn as Texture2D;
 				StyleButtonTilt.normal.background = TextureTiltOff as Texture2D;
-				PlayerPrefs.SetInt("Steering", (int) SteeringModeType.Wheel);
+				PlayerPrefs.SetInt("Steering", SteeringModeType.Wheel);
 			}
 			
 		}
@@ -148,12 +148,11 @@ public class OptionsScript : MonoBehaviour
 	
 	public virtual void Awake () 
 	{
-		bool True = true;
 		if (PlayerPrefs.GetInt("MusicOn",1) != 0)
 		{
 			if(JukeboxScript.instance != null)
 			{
-				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == True)
+				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == true)
 				{
 					
 					float MaxBackGroundMusicVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;
@@ -183,12 +182,12 @@ public class OptionsScript : MonoBehaviour
 			StyleButtonSound.normal.background = TextureOffImage as Texture2D;
 		}
 		
-		if(PlayerPrefs.GetInt("Steering", (int) SteeringModeType.Wheel) == 0)
+		if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == 0)
 		{
 			StyleButtonTilt.normal.background = TextureTiltOn as Texture2D;
 			StyleButtonWheel.normal.background = TextureWheelOff as Texture2D;
 		}
-		else if(PlayerPrefs.GetInt("Steering", (int) SteeringModeType.Wheel) == 1)
+		else if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == 1)
 		{
 			StyleButtonTilt.normal.background = TextureTiltOff as Texture2D;
 			StyleButtonWheel.normal.background = TextureWheelOn as Texture2D;

@@ -185,8 +185,6 @@ public class PreSelectLevelScript : MonoBehaviour
 	
 	public virtual void Awake () 
 	{
-		bool True = true;
-		
 		if(MainScript.ShowInterstitialAfterPlayIsPressed)
 		{
 			if(MainScript.InterstitialShownAfterPlayIsPressed == false)
@@ -209,7 +207,7 @@ public class PreSelectLevelScript : MonoBehaviour
 			if(JukeboxScript.instance!= null)
 			{
 				
-				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == True)
+				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == true)
 				{
 					
 					float MaxBackGroundMusicVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;

@@ -149,8 +149,6 @@ public class ResultsScript : MonoBehaviour
 	
 	public virtual void Awake () 
 	{
-		bool True = true;
-			
 		AdMobAndroid.hideBanner(false);
 
 		if (MainScript.UseMenuBackgroundMusic)
@@ -162,7 +160,7 @@ public class ResultsScript : MonoBehaviour
 					
 					JukeboxScript.instance.Play();
 					
-					if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == True)
+					if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == true)
 					{
 						
 						float CurrentBackGroundMusicVolume = JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume;
@@ -326,9 +324,9 @@ public class ResultsScript : MonoBehaviour
 		}
 
 		
-		RaceMode = PlayerPrefs.GetInt("RaceMode", (int) RaceModeType.Normal);
+		RaceMode = PlayerPrefs.GetInt("RaceMode", RaceModeType.Normal);
 		
-		if(RaceMode == ((int) RaceModeType.Normal))
+		if(RaceMode == RaceModeType.Normal)
 			
 		{
 			
