@@ -240,7 +240,7 @@ public class CarAIScript : UnityEngine.MonoBehaviour
                     this.Right = false;
                 }
                 dot = UnityEngine.Mathf.Clamp(UnityEngine.Vector3.Dot(this.TargetDir, this.transform.forward), -1, 1);
-                angle = UnityEngine.Mathf.Acos(dot) * 57.29578f;
+                angle = UnityEngine.Mathf.Acos(dot) * UnityEngine.Mathf.Rad2Deg;
                 steer = UnityEngine.Mathf.Min(angle, this.TurningAmount);
                 if (this.Left)
                 {

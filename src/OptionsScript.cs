@@ -182,12 +182,12 @@ public class OptionsScript : MonoBehaviour
 			StyleButtonSound.normal.background = TextureOffImage as Texture2D;
 		}
 		
-		if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == 0)
+		if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == SteeringModeType.Tilt)
 		{
 			StyleButtonTilt.normal.background = TextureTiltOn as Texture2D;
 			StyleButtonWheel.normal.background = TextureWheelOff as Texture2D;
 		}
-		else if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == 1)
+		else if(PlayerPrefs.GetInt("Steering", SteeringModeType.Wheel) == SteeringModeType.Wheel)
 		{
 			StyleButtonTilt.normal.background = TextureTiltOff as Texture2D;
 			StyleButtonWheel.normal.background = TextureWheelOn as Texture2D;
