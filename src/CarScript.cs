@@ -367,71 +367,71 @@ public class CarScript : MonoBehaviour
 		WheelColliderFR.GetGroundHit(out wheelHitFR);
 		WheelColliderRL.GetGroundHit(out wheelHitRL);
 		WheelColliderRR.GetGroundHit(out wheelHitRR);
-		var WheelHitFRMaxSidewaysSlip = 16f;
-		var WheelHitRLMaxSidewaysSlip = 11f;
+		var frontMaxSidewaysSlip = 16f;
+		var rearMaxSidewaysSlip = 11f;
 		var yOffset = 0.25f;
-		var transformPositionY = -WheelColliderFL.transform.up * yOffset;
-		if (Mathf.Abs(wheelHitFL.sidewaysSlip) > WheelHitFRMaxSidewaysSlip)
-			WheelSkidmarkFL.transform.position = WheelColliderFL.transform.position + transformPositionY;
-		if (Mathf.Abs(wheelHitFR.sidewaysSlip) > WheelHitFRMaxSidewaysSlip)
-			WheelSkidmarkFR.transform.position = WheelColliderFR.transform.position + transformPositionY;
-		if (Mathf.Abs(wheelHitRL.sidewaysSlip) > WheelHitRLMaxSidewaysSlip)
-			WheelSkidmarkRL.transform.position = WheelColliderRL.transform.position + transformPositionY;
-		if (Mathf.Abs(wheelHitRR.sidewaysSlip) > WheelHitRLMaxSidewaysSlip)
-			WheelSkidmarkRR.transform.position = WheelColliderRR.transform.position + transformPositionY;
+		var skidmarkOffset = -WheelColliderFL.transform.up * yOffset;
+		if (Mathf.Abs(wheelHitFL.sidewaysSlip) > frontMaxSidewaysSlip)
+			WheelSkidmarkFL.transform.position = WheelColliderFL.transform.position + skidmarkOffset;
+		if (Mathf.Abs(wheelHitFR.sidewaysSlip) > frontMaxSidewaysSlip)
+			WheelSkidmarkFR.transform.position = WheelColliderFR.transform.position + skidmarkOffset;
+		if (Mathf.Abs(wheelHitRL.sidewaysSlip) > rearMaxSidewaysSlip)
+			WheelSkidmarkRL.transform.position = WheelColliderRL.transform.position + skidmarkOffset;
+		if (Mathf.Abs(wheelHitRR.sidewaysSlip) > rearMaxSidewaysSlip)
+			WheelSkidmarkRR.transform.position = WheelColliderRR.transform.position + skidmarkOffset;
 	}
 
 	public virtual void doTireDustTrail()
 	{
 		var rear = true;
 		var front = false;
-		int speedCondition1 = 40;
-		int speedCondition2 = 10;
-		int emissionConditionA = 20;
-		int emissionConditionB = 10;
-		if (CurrentSpeed > speedCondition1)
+		int highSpeed = 40;
+		int lowSpeed = 10;
+		int highEmission = 20;
+		int lowEmission = 10;
+		if (CurrentSpeed > highSpeed)
 		{
 			if (front)
 			{
-				WheelDustFL.particleEmitter.minEmission = emissionConditionA;
-				WheelDustFR.particleEmitter.minEmission = emissionConditionA;
-				WheelDustFL.particleEmitter.maxEmission = emissionConditionA;
-				WheelDustFR.particleEmitter.maxEmission = emissionConditionA;
+				WheelDustFL.particleEmitter.minEmission = highEmission;
+				WheelDustFR.particleEmitter.minEmission = highEmission;
+				WheelDustFL.particleEmitter.maxEmission = highEmission;
+				WheelDustFR.particleEmitter.maxEmission = highEmission;
 				WheelDustFL.emit = true;
 				WheelDustFR.emit = true;
 			}
 			if (rear)
 			{
-				WheelDustRL.particleEmitter.minEmission = emissionConditionA;
-				WheelDustRR.particleEmitter.minEmission = emissionConditionA;
-				WheelDustRL.particleEmitter.maxEmission = emissionConditionA;
-				WheelDustRR.particleEmitter.maxEmission = emissionConditionA;
+				WheelDustRL.particleEmitter.minEmission = highEmission;
+				WheelDustRR.particleEmitter.minEmission = highEmission;
+				WheelDustRL.particleEmitter.maxEmission = highEmission;
+				WheelDustRR.particleEmitter.maxEmission = highEmission;
 				WheelDustRL.emit = true;
 				WheelDustRR.emit = true;
 			}
 		}
-		else if (CurrentSpeed >= speedCondition2 && CurrentSpeed <= speedCondition1)
+		else if (CurrentSpeed >= lowSpeed && CurrentSpeed <= highSpeed)
 		{
 			if (front)
 			{
 				WheelDustFL.emit = true;
 				WheelDustFR.emit = true;
-				WheelDustFL.particleEmitter.minEmission = emissionConditionB;
-				WheelDustFR.particleEmitter.minEmission = emissionConditionB;
-				WheelDustFL.particleEmitter.maxEmission = emissionConditionB;
-				WheelDustFR.particleEmitter.maxEmission = emissionConditionB;
+				WheelDustFL.particleEmitter.minEmission = lowEmission;
+				WheelDustFR.particleEmitter.minEmission = lowEmission;
+				WheelDustFL.particleEmitter.maxEmission = lowEmission;
+				WheelDustFR.particleEmitter.maxEmission = lowEmission;
 			}
 			if (rear)
 			{
 				WheelDustRL.emit = true;
 				WheelDustRR.emit = true;
-				WheelDustRL.particleEmitter.minEmission = emissionConditionB;
-				WheelDustRR.particleEmitter.minEmission = emissionConditionB;
-				WheelDustRL.particleEmitter.maxEmission = emissionConditionB;
-				WheelDustRR.particleEmitter.maxEmission = emissionConditionB;
+				WheelDustRL.particleEmitter.minEmission = lowEmission;
+				WheelDustRR.particleEmitter.minEmission = lowEmission;
+				WheelDustRL.particleEmitter.maxEmission = lowEmission;
+				WheelDustRR.particleEmitter.maxEmission = lowEmission;
 			}
 		}
-		else if (CurrentSpeed <= speedCondition2)
+		else if (CurrentSpeed <= lowSpeed)
 		{
 			if (front)
 			{

@@ -433,9 +433,9 @@ if(CookieDetailsButtonIsPressed)
 		
 		/* Approach to time zone check */
 			
-		AndroidJavaClass contextClass2 = new AndroidJavaClass("java.util.TimeZone");
-		AndroidJavaObject systemService2 = contextClass2.CallStatic<AndroidJavaObject>("getDefault");
-		string timeZoneId = systemService2.Call<string>("getID");
+		AndroidJavaClass timeZoneClass = new AndroidJavaClass("java.util.TimeZone");
+		AndroidJavaObject defaultTimeZone = timeZoneClass.CallStatic<AndroidJavaObject>("getDefault");
+		string timeZoneId = defaultTimeZone.Call<string>("getID");
 		timeZoneId = timeZoneId.ToLower();
 		
 		try

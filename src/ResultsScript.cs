@@ -81,7 +81,7 @@ public class ResultsScript : MonoBehaviour
 		
 		float LeftPositionXPercentage = 0.27f;
 		
-		float UpperPositionYPercentage1 = 0.4f;
+		float ItemWidthPercentage = 0.4f;
 		
 		float ItemHeightPercentage = 0.08f;
 		
@@ -94,13 +94,13 @@ public class ResultsScript : MonoBehaviour
 		
 		
 		
-		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.26f, sw * UpperPositionYPercentage1, sh * ItemHeightPercentage), TextureRating);
+		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.26f, sw * ItemWidthPercentage, sh * ItemHeightPercentage), TextureRating);
 		
 		
 		GUI.DrawTexture(new Rect(sw * 0.55f, sh * 0.265f, sw * 0.14f, sh * 0.07f), ListOfRankingStarsTextures[NumberOfStars]);
 		
 		
-		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.34f, sw * UpperPositionYPercentage1, sh * ItemHeightPercentage), TextureRaceTime);
+		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.34f, sw * ItemWidthPercentage, sh * ItemHeightPercentage), TextureRaceTime);
 		
 		GUI.DrawTexture(new Rect(sw * ItemXOffset, DigitYPosition, sw * DigitWidth, sh * DigitHeight), ListOfNumberTextures[Minutes]);
 		GUI.DrawTexture(new Rect(sw * (ItemXOffset + 0.019f), DigitYPosition, sw * DigitWidth, sh * DigitHeight), ListOfNumberTextures[10]);
@@ -110,7 +110,7 @@ public class ResultsScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(sw * (ItemXOffset + 0.095f), DigitYPosition, sw * DigitWidth, sh * DigitHeight), ListOfNumberTextures[OneTenthOfSeconds]);
 		
 		
-		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.42f, sw * UpperPositionYPercentage1, sh * ItemHeightPercentage), TextureDeliveryResult);
+		GUI.DrawTexture(new Rect(sw * LeftPositionXPercentage, sh * 0.42f, sw * ItemWidthPercentage, sh * ItemHeightPercentage), TextureDeliveryResult);
 		GUI.DrawTexture(new Rect(sw * 0.546f, sh * 0.42f , sw * 0.40f , sh * 0.08f), ListOfDeliveryResultTextures[DeliveryResultIndex]);
 		
 		

@@ -103,21 +103,21 @@ public class SelectLevelScript : MonoBehaviour {
 				float MarginY = 0.16f;
 				
 				// Starting position of level 0
-				float StartingXPosition = 0.19f;
-				float StartingYPosition = 0.28f;
+				float StartingXPosition = 0.28f;
+				float StartingYPosition = 0.19f;
 				
 				
 				
 				// Rating rect starting position sample
-				float RatingStarsForLevelStartingYPosition = StartingXPosition + 0.09f;
+				float RatingStarsForLevelStartingYPosition = StartingYPosition + 0.09f;
 				
 				
 				// final check of highest level passed number
 				int HighestLevelPassed = PlayerPrefs.GetInt("HighestLevelPassed", -1);
 				
 				
-				Rect RectLevelImage = new Rect(sw * StartingYPosition + sw * MarginX * j,
-											 sh * StartingXPosition + sh * MarginY * i,
+				Rect RectLevelImage = new Rect(sw * StartingXPosition + sw * MarginX * j,
+											 sh * StartingYPosition + sh * MarginY * i,
 											 sw * LevelImageWidth,
 											 sh * LevelImageHeight);
 				
@@ -126,7 +126,7 @@ public class SelectLevelScript : MonoBehaviour {
 
 				
 				
-				Rect RectRatingStarsForLevelImage = new Rect(sw * ( StartingYPosition - 0.005f ) + sw * MarginX * j,
+				Rect RectRatingStarsForLevelImage = new Rect(sw * ( StartingXPosition - 0.005f ) + sw * MarginX * j,
 											 sh * RatingStarsForLevelStartingYPosition + sh * MarginY * i,
 											 sw * 0.09f,
 											 sh * 0.05f);
