@@ -7,9 +7,6 @@ public class CameraScript : UnityEngine.MonoBehaviour
     public float distance;
     public float height;
     public float aboveHead;
-    public CameraScript()
-    {
-    }
     public virtual void Start()
     {
         heightDamping = 4;
@@ -35,9 +32,6 @@ public class CameraScript : UnityEngine.MonoBehaviour
         position.y = currentHeight;
         transform.position = position;
         transform.LookAt(target.position + new UnityEngine.Vector3(0, aboveHead, 0));
-    }
-    public virtual void Main()
-    {
     }
 }
 [System.Serializable]
@@ -97,9 +91,6 @@ public class CarAIScript : UnityEngine.MonoBehaviour
     private float WheelColliderFrontMassDefault;
     private float WheelColliderRearMassDefault;
     private float TerrainSpeedDecrementMultiplier;
-    public CarAIScript()
-    {
-    }
     public virtual void Awake() => this.LapTimeManager = (LapTimeManagerScript)UnityEngine.GameObject.Find("LapTimeManager").GetComponent(typeof(LapTimeManagerScript));
     public virtual void Start()
     {
@@ -187,7 +178,6 @@ public class CarAIScript : UnityEngine.MonoBehaviour
             }
             float sideRayLength = 1.5f;
             UnityEngine.RaycastHit hit;
-            hit = new UnityEngine.RaycastHit();
             float cross, dot, angle, steer;
             if (UnityEngine.Physics.Raycast(this.transform.position + this.transform.forward * this.meshWidth, -this.transform.right * 5, out hit, sideRayLength))
             {
@@ -255,7 +245,6 @@ public class CarAIScript : UnityEngine.MonoBehaviour
             }
             int groundRayLength = 2;
             UnityEngine.RaycastHit groundHit;
-            groundHit = new UnityEngine.RaycastHit();
             if (UnityEngine.Physics.Raycast(this.transform.position, -this.transform.up, out groundHit, groundRayLength))
                 if (groundHit.collider.tag == "Terrain")
                 {
@@ -318,8 +307,5 @@ public class CarAIScript : UnityEngine.MonoBehaviour
         UnityEngine.Vector3 localVelocity = this.WheelDustRCenter.particleEmitter.localVelocity;
         localVelocity.z = dustSpeed;
         this.WheelDustRCenter.particleEmitter.localVelocity = localVelocity;
-    }
-    public virtual void Main()
-    {
     }
 }

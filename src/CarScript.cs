@@ -467,8 +467,4 @@ public class CarScript : MonoBehaviour
 			WheelDustRR.particleEmitter.localVelocity = tempRR;
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

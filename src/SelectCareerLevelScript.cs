@@ -310,9 +310,4 @@ public class SelectCareerLevelScript : MonoBehaviour {
 			++ChosenCareerLevelIndex;
 		}
 	}
-	
-	
-	void Main () {
-		
-	}
 }

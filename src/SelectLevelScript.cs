@@ -376,8 +376,4 @@ public class SelectLevelScript : MonoBehaviour {
 
 		
 	}
-
-    void Main () {
-        
-    }
 }

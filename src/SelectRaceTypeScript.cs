@@ -147,10 +147,4 @@ public class SelectRaceTypeScript : MonoBehaviour {
 			}
 		}
 	}
-	
-	
-	
-	void Main () {
-		
-	}
 }

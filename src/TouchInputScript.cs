@@ -469,7 +469,7 @@ public class TouchInputScript : UnityEngine.MonoBehaviour
         const float currentScreenResolutionWidth = 800;
         var scalingFactor = UnityEngine.Screen.width / currentScreenResolutionWidth;
         UnityEngine.Rect scratchRect;
-        // Right steering wheel
+        // Steering wheel and its helper
         {
             var wheelScaledWidth = GUITextureWheel.pixelInset.width * scalingFactor;
             scratchRect = GUITextureWheel.pixelInset;
